@@ -1,0 +1,19 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MELROREX.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Chaves : ContentPage
+    {
+        public Chaves(int evento_id)
+        {
+            // Builds webView from the XAML, so it must run before Source is set.
+            InitializeComponent();
+            string production = "melrorex.example";
+            string target = production;
+            // Id 42 loads chaves.aspx?evento_id=42.
+            webView.Source = $"https://{target}/chaves.aspx?evento_id={evento_id}";
+        }
+    }
+}
