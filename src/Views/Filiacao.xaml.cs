@@ -18,7 +18,7 @@ namespace MELROREX.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Filiacao : ContentPage
     {
-        private TabelaPeso tabela_peso = null;
+        private Models.TabelaPeso tabela_peso = null;
 
         private bool PRIMEIRA_VEZ = true;
 
@@ -82,7 +82,7 @@ namespace MELROREX.Views
             {
                 Acr.UserDialogs.UserDialogs.Instance.ShowLoading("Carregando...");
 
-                tabela_peso = await HttpAdapter.GetAsync<TabelaPeso>(
+                tabela_peso = await HttpAdapter.GetAsync<Models.TabelaPeso>(
                     "https://api.sports-federation.example/", "v1/eventos/buscar_tabela_peso//0/"); // Recupera a tabela de peso ativa.
 
                 if (tabela_peso != null)
@@ -405,9 +405,9 @@ namespace MELROREX.Views
                         await client.CreateDirectoryAsync(path);
                     }
 
-                    var result_1 = await client.UploadFileAsync(foto.Path, path + fotoName, FtpExists.Overwrite, false, FtpVerify.None);
+                    var result_1 = await client.UploadFileAsync(foto.Path, path + fotoName, FtpRemoteExists.Overwrite, false, FtpVerify.None) == FtpStatus.Success;
 
-                    var result_2 = await client.UploadFileAsync(file.Path, path + fileName, FtpExists.Overwrite, false, FtpVerify.None); 
+                    var result_2 = await client.UploadFileAsync(file.Path, path + fileName, FtpRemoteExists.Overwrite, false, FtpVerify.None) == FtpStatus.Success; 
 
                     client.Dispose();
 

@@ -24,7 +24,7 @@ namespace MELROREX.Views
         private const string TIRAR_FOTO = "Fotografar comprovante";
         private const string ESCOLHER_FOTO = "Escolher arquivo";
 
-        private TabelaPeso tabela;
+        private Models.TabelaPeso tabela;
 
         private EventoView evento;
 
@@ -49,7 +49,7 @@ namespace MELROREX.Views
             {
                 UserDialogs.Instance.ShowLoading("Carregando...");
 
-                tabela = await HttpAdapter.GetAsync<TabelaPeso>("https://api.registration.example/", "v1/eventos/buscar_tabela_peso/" + evento.Id);
+                tabela = await HttpAdapter.GetAsync<Models.TabelaPeso>("https://api.registration.example/", "v1/eventos/buscar_tabela_peso/" + evento.Id);
 
                 if (tabela != null)
                 {
@@ -253,7 +253,7 @@ namespace MELROREX.Views
                     {
                         await client.CreateDirectoryAsync(path);
                     }
-                    bool uploadSuccess = await client.UploadFileAsync(file.Path, path + fileName, FtpExists.Overwrite, false, FtpVerify.None);
+                    bool uploadSuccess = await client.UploadFileAsync(file.Path, path + fileName, FtpRemoteExists.Overwrite, false, FtpVerify.None) == FtpStatus.Success;
                     client.Dispose();
 
                     if (uploadSuccess)
