@@ -1,12 +1,14 @@
+using System;
+
 namespace MELROREX.Utils
 {
 	public struct Rotas
 	{
 		/// <summary>
 		/// Ends with a slash so relative routes are appended rather than replacing the last path
-		/// segment.
+		/// segment. MELROREX_API, when set, takes the place of the fixed address.
 		/// </summary>
-		public const string API = "https://storage.example/";
+		public static readonly string API = Environment.GetEnvironmentVariable("MELROREX_API") ?? "https://storage.example/";
 
 		public struct Upload
 		{
