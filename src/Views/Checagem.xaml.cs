@@ -38,6 +38,7 @@ namespace MELROREX.Views
                     if (evento.DataChecagem <= DateTime.Now)
                     {
                         layoutLista.IsVisible = true;
+                        buttonChaves.IsVisible = evento.ChavesLiberadas;
 
                         // Tipo 1 shows the fixed correction contacts; any other value shows the
                         // event's own HTML description instead.
@@ -212,8 +213,8 @@ namespace MELROREX.Views
 
         private async void ButtonChaves_Clicked(object sender, EventArgs e)
         {
-            // The brackets button starts hidden in the XAML, and nothing on this page makes it
-            // visible.
+            // The brackets button starts hidden in the XAML and shows with the athlete lists once the
+            // event's brackets are released.
             await Navigation.PushAsync(new Chaves(evento_id));
         }
     }
