@@ -16,13 +16,20 @@ namespace Servidor
     {
         public static void Main(string[] args)
         {
-            Criar(args).Run();
+            Criar(args, Dados()).Run();
         }
 
-        public static WebApplication Criar(string[] args)
+        public static JsonNode Dados()
+        {
+            return JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "dados.json")));
+        }
+
+        /// <summary>
+        /// The API over the data given, which it changes as the app sends registrations and members.
+        /// </summary>
+        public static WebApplication Criar(string[] args, JsonNode dados)
         {
             var app = WebApplication.Create(args);
-            var dados = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "dados.json")));
             var arquivos = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "melrorex-arquivos")).FullName;
 
             JsonArray Lista(string nome) => dados[nome].AsArray();
