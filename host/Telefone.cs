@@ -71,22 +71,23 @@ namespace MELROREX.Host
 
         string Texto(Element elemento)
         {
-            var nome = Nome(elemento) ?? Nome(elemento.Parent);
+            // An AutoComplete's entry shows under the AutoComplete's name.
+            string nome() => Nome(elemento) ?? Nome(elemento.Parent);
 
             switch (elemento)
             {
                 case Button botao:
                     return $"({botao.Text})" + (botao.IsEnabled ? "" : " desativado");
                 case Tile tile:
-                    return $"({tile.Text})";
+                    return $"({tile.Text})" + (tile.IsEnabled ? "" : " desativado");
                 case Label label:
                     return string.IsNullOrEmpty(label.Text) ? null : label.Text;
                 case Entry entry:
-                    return $"[{nome}] {entry.Placeholder}: {entry.Text}";
+                    return $"[{nome()}] {entry.Placeholder}: {entry.Text}";
                 case Picker picker:
-                    return $"[{nome}] {picker.Title}: {(picker.SelectedIndex < 0 ? "" : picker.Items[picker.SelectedIndex])}";
+                    return $"[{nome()}] {picker.Title}: {(picker.SelectedIndex < 0 ? "" : picker.Items[picker.SelectedIndex])}";
                 case Switch chave:
-                    return $"[{nome}] " + (chave.IsToggled ? "ligado" : "desligado");
+                    return $"[{nome()}] " + (chave.IsToggled ? "ligado" : "desligado");
                 case WebView web:
                     return $"<{(web.Source as UrlWebViewSource)?.Url}>";
                 default:
@@ -153,7 +154,7 @@ namespace MELROREX.Host
                 else if (partes[0] == "escolher" && partes.Length > 2)
                     Escolher(Nomeado<Picker>(partes[1]), partes[2]);
                 else if (partes[0] == "ligar" && partes.Length > 1)
-                    Nomeado<Switch>(partes[1]).IsToggled = !Nomeado<Switch>(partes[1]).IsToggled;
+                    Ligar(Nomeado<Switch>(partes[1]));
                 else if (partes[0] == "voltar")
                     App.MainPage.SendBackButtonPressed();
                 else
@@ -210,6 +211,11 @@ namespace MELROREX.Host
             ((IElementController)entry).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
             if (texto != null)
                 entry.Text = texto;
+        }
+
+        static void Ligar(Switch chave)
+        {
+            chave.IsToggled = !chave.IsToggled;
         }
 
         static void Escolher(Picker picker, string item)
