@@ -39,7 +39,7 @@ namespace MELROREX.Host
 
             foreach (var (elemento, nivel) in Visiveis(Pagina, 0))
             {
-                if (elemento.Parent is ViewCell || elemento.Parent is RepeaterView)
+                if (Linha(elemento))
                     novaLinha = true;
 
                 var texto = Texto(elemento);
@@ -114,8 +114,16 @@ namespace MELROREX.Host
                     .Concat(lista.TemplatedItems.OfType<ViewCell>().Select(x => x.View));
 
             foreach (var filho in filhos.ToList())
-                foreach (var item in Visiveis(filho, filho.Parent is ViewCell || filho.Parent is RepeaterView ? nivel + 1 : nivel))
+                foreach (var item in Visiveis(filho, Linha(filho) ? nivel + 1 : nivel))
                     yield return item;
+        }
+
+        /// <summary>
+        /// Whether the element is a row of a ListView or RepeaterView.
+        /// </summary>
+        static bool Linha(Element elemento)
+        {
+            return elemento.Parent is ViewCell || elemento.Parent is RepeaterView;
         }
 
         /// <summary>
