@@ -143,7 +143,8 @@ namespace MELROREX.Host
 
         /// <summary>
         /// Does one command: tocar &lt;texto&gt; [n], escrever &lt;x:Name&gt; &lt;texto&gt;, escolher &lt;x:Name&gt; &lt;item&gt;,
-        /// ligar &lt;x:Name&gt; or voltar; while a dialog is up, the line is the button that answers it.
+        /// ligar &lt;x:Name&gt; or voltar; while a dialog is up, the line is the button that answers it. An empty line only runs
+        /// what the app has due on the main thread, such as a timer's tick.
         /// </summary>
         public void Executar(string linha)
         {
@@ -153,6 +154,8 @@ namespace MELROREX.Host
 
             Plataforma.Rodar(() =>
             {
+                if (linha == "")
+                    return;
                 if (Plataforma.Dialogos.Count > 0)
                     Responder(linha);
                 else if (partes[0] == "tocar")

@@ -231,7 +231,7 @@ namespace MELROREX.Tests
         {
             var telefone = Abrir("tocar Eventos", "tocar CHECAGEM 1");
             Thread.Sleep(1200);
-            telefone.Plataforma.Rodar(() => { });
+            telefone.Executar("");
 
             Assert.Matches("^== Checagem ==\nData da checagem: 05/03/2099 18:00h\n[1-9][0-9]*:[0-9]{2}:[0-9]{2}:[0-9]{2}\nCONTAGEM REGRESSIVA\n$", telefone.Tela());
         }
