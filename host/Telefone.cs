@@ -189,7 +189,7 @@ namespace MELROREX.Host
 
         void Tocar(string texto)
         {
-            int n = 1;
+            int n;
             var ultimo = texto.LastIndexOf(' ');
             if (ultimo > 0 && int.TryParse(texto.Substring(ultimo + 1), out n))
                 texto = texto.Substring(0, ultimo);
