@@ -393,21 +393,33 @@ namespace MELROREX.Views
                         return;
                     }
 
+                    // Built again here, since the name may have been typed after the photo and the receipt were chosen.
+                    this.fotoName = ("foto_filiacao_" + this.textNome.Text + "_" + DateTime.Now.ToString() + ".png").Replace(" ", "_").Replace("/", "_").Replace(":", "_").ToLower();
+                    this.fileName = ("comprovante_filiacao_" + this.textNome.Text + "_" + DateTime.Now.ToString() + ".png").Replace(" ", "_").Replace("/", "_").Replace(":", "_").ToLower();
+
                     Acr.UserDialogs.UserDialogs.Instance.ShowLoading("Enviando...");
 
                     var client = new FtpClient("ftp://ftp.sports-federation.example/");
                     client.Credentials = new System.Net.NetworkCredential("<FTP_USER>", "<FTP_PASSWORD>");
 
-                    await client.ConnectAsync();
-
-                    if (!await client.DirectoryExistsAsync(path))
+                    // A failure to connect, check the folder or upload counts as a failed upload.
+                    bool result_1 = false, result_2 = false;
+                    try
                     {
-                        await client.CreateDirectoryAsync(path);
+                        await client.ConnectAsync();
+
+                        if (!await client.DirectoryExistsAsync(path))
+                        {
+                            await client.CreateDirectoryAsync(path);
+                        }
+
+                        result_1 = await client.UploadFileAsync(foto.Path, path + fotoName, FtpRemoteExists.Overwrite, false, FtpVerify.None) == FtpStatus.Success;
+
+                        result_2 = await client.UploadFileAsync(file.Path, path + fileName, FtpRemoteExists.Overwrite, false, FtpVerify.None) == FtpStatus.Success; 
                     }
-
-                    var result_1 = await client.UploadFileAsync(foto.Path, path + fotoName, FtpRemoteExists.Overwrite, false, FtpVerify.None) == FtpStatus.Success;
-
-                    var result_2 = await client.UploadFileAsync(file.Path, path + fileName, FtpRemoteExists.Overwrite, false, FtpVerify.None) == FtpStatus.Success; 
+                    catch (Exception)
+                    {
+                    }
 
                     client.Dispose();
 

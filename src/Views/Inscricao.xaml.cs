@@ -245,15 +245,27 @@ namespace MELROREX.Views
                         return;
                     }
 
+                    // Built again here, since the name may have been typed after the receipt was chosen.
+                    fileName = "comprovante_" + textNome.Text + "_" + evento.Nome + "_" + DateTime.Now.ToString() + ".png";
+                    fileName = fileName.Replace(" ", "_").Replace("/", "_").Replace(":", "_").ToLower();
+
                     UserDialogs.Instance.ShowLoading("Enviando...");
 
                     FtpClient client = new FtpClient("ftp://ftp.federation.example/", "FTP_USER", "FTP_PASSWORD");
-                    await client.ConnectAsync();
-                    if (!await client.DirectoryExistsAsync(path))
+                    // A failure to connect, create the folder or upload counts as a failed upload.
+                    bool uploadSuccess = false;
+                    try
                     {
-                        await client.CreateDirectoryAsync(path);
+                        await client.ConnectAsync();
+                        if (!await client.DirectoryExistsAsync(path))
+                        {
+                            await client.CreateDirectoryAsync(path);
+                        }
+                        uploadSuccess = await client.UploadFileAsync(file.Path, path + fileName, FtpRemoteExists.Overwrite, false, FtpVerify.None) == FtpStatus.Success;
                     }
-                    bool uploadSuccess = await client.UploadFileAsync(file.Path, path + fileName, FtpRemoteExists.Overwrite, false, FtpVerify.None) == FtpStatus.Success;
+                    catch (Exception)
+                    {
+                    }
                     client.Dispose();
 
                     if (uploadSuccess)

@@ -264,13 +264,14 @@ namespace MELROREX.Tests
         }
 
         const string Filiacao = "tocar Filiação;Realizar Filiação;escrever textNome Luiza Prado;escrever textRG 123456789";
+        const string FiliacaoCompleta = Filiacao + ";escrever textCPF 39053344705;escrever textDataNascimento 15022000;escrever textCelular 41988887777" +
+            ";escrever textEmail luiza@exemplo.example;escolher listSexo Feminino;escolher listCategoria Adulto;escolher listFaixa Roxa;escrever textEquipe Gama Team" +
+            ";tocar FOTO 3X4;Escolher arquivo;tocar COMPROVANTE DE DEPÓSITO;Escolher arquivo";
 
         [Fact]
         public void Filiacao_envia_foto_e_comprovante_e_guarda_o_filiado_aguardando_aprovacao()
         {
-            var telefone = Abrir((Filiacao + ";escrever textCPF 39053344705;escrever textDataNascimento 15022000;escrever textCelular 41988887777" +
-                ";escrever textEmail luiza@exemplo.example;escolher listSexo Feminino;escolher listCategoria Adulto;escolher listFaixa Roxa;escrever textEquipe Gama Team" +
-                ";tocar FOTO 3X4;Escolher arquivo;tocar COMPROVANTE DE DEPÓSITO;Escolher arquivo;tocar ENVIAR").Split(';'));
+            var telefone = Abrir((FiliacaoCompleta + ";tocar ENVIAR").Split(';'));
 
             Assert.EndsWith("[alerta] Parabéns! Seus dados de filiação foram enviados com sucesso. Em breve sua carteirinha estará disponível. { OK }\n", telefone.Tela());
             Assert.Equal(2, Directory.GetFiles(Path.Combine(servidores.Pasta, "ftp", "sports-federation"), "*_filiacao_luiza_prado_*", SearchOption.AllDirectories).Length);
@@ -290,6 +291,21 @@ namespace MELROREX.Tests
 
             Assert.EndsWith($"[alerta] {aviso} {{ OK }}\n", telefone.Tela());
             Assert.Equal(filiados, Lista("Filiados").Count);
+        }
+
+        [Theory]
+        [InlineData(Inscricao + Dados + ";escrever textEmail t@e.example;ligar checkTermos;tocar COMPROVANTE DE DEPÓSITO;Escolher arquivo", "Inscricoes",
+            "Erro ao enviar comprovante de pagamento. Por favor, tente novamente.")]
+        [InlineData(FiliacaoCompleta, "Filiados", "Erro ao enviar sua foto. Por favor, tente novamente.")]
+        public void Envio_com_o_FTP_fora_avisa_o_erro_fecha_o_carregando_e_nada_guarda(string preencher, string lista, string aviso)
+        {
+            var guardados = Lista(lista).Count;
+            var telefone = Abrir(preencher.Split(';'));
+
+            servidores.SemFtp(() => telefone.Executar("tocar ENVIAR"));
+            Assert.EndsWith($"[alerta] {aviso} {{ OK }}\n", telefone.Tela());
+            Assert.Null(Acr.UserDialogs.UserDialogs.Instance.Carregando);
+            Assert.Equal(guardados, Lista(lista).Count);
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace MELROREX.Tests
     public class Servidores : IDisposable
     {
         readonly WebApplication api;
-        readonly Process ftp;
+        Process ftp;
 
         public Servidores()
         {
@@ -38,6 +38,11 @@ namespace MELROREX.Tests
             File.WriteAllBytes(Path.Combine(fotos.FullName, "recibo.png"), new byte[] { 0x89, 0x50, 0x4E, 0x47 });
             Environment.SetEnvironmentVariable("HOME", fotos.Parent.FullName);
 
+            IniciarFtp();
+        }
+
+        void IniciarFtp()
+        {
             var raiz = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(raiz, "MELROREX.sln")))
                 raiz = Path.GetDirectoryName(raiz);
@@ -81,6 +86,23 @@ namespace MELROREX.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("MELROREX_API", Url);
+            }
+        }
+
+        /// <summary>
+        /// Runs an action while the FTP stand-in is down.
+        /// </summary>
+        public void SemFtp(Action acao)
+        {
+            ftp.Kill();
+            ftp.WaitForExit();
+            try
+            {
+                acao();
+            }
+            finally
+            {
+                IniciarFtp();
             }
         }
 
