@@ -147,9 +147,9 @@ namespace MELROREX.Views
                                     textContagem.Text = "00:00:00:00";
                                 }
 
-                                // Returning true repeats the tick every second for as long as the
-                                // app runs, including after this page is popped.
-                                return true;
+                                // Repeats the tick every second while the page is in the navigation;
+                                // once it is popped, the tick stops.
+                                return Parent != null;
                             }
                         );
                     }

@@ -227,13 +227,21 @@ namespace MELROREX.Tests
         }
 
         [Fact]
-        public void Checagem_futura_mostra_a_contagem_regressiva()
+        public void Checagem_futura_mostra_a_contagem_regressiva_que_para_ao_voltar()
         {
             var telefone = Abrir("tocar Eventos", "tocar CHECAGEM 1");
             Thread.Sleep(1200);
             telefone.Executar("");
 
             Assert.Matches("^== Checagem ==\nData da checagem: 05/03/2099 18:00h\n[1-9][0-9]*:[0-9]{2}:[0-9]{2}:[0-9]{2}\nCONTAGEM REGRESSIVA\n$", telefone.Tela());
+            var contagem = telefone.Pagina.FindByName<Label>("textContagem");
+            telefone.Executar("voltar");
+            Thread.Sleep(1200);
+            telefone.Executar("");
+            var aoVoltar = contagem.Text;
+            Thread.Sleep(1200);
+            telefone.Executar("");
+            Assert.Equal(aoVoltar, contagem.Text);
         }
 
         [Fact]
