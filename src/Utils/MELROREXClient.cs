@@ -27,15 +27,15 @@ namespace MELROREX.Utils
 			{
 				// Disposing the multipart content also disposes the stream content it holds, so
 				// the inner using repeats that disposal.
-				using (MultipartFormDataContent dataContentent = new MultipartFormDataContent())
+				using (MultipartFormDataContent dataContent = new MultipartFormDataContent())
 				{
 					using (StreamContent streamContent = new StreamContent(File.OpenRead(path)))
 					{
 						// The server sees only "file" plus the original extension, e.g.
 						// "/a/photo.jpg" becomes "file.jpg"; a path without an extension sends
 						// just "file".
-						dataContentent.Add(streamContent, "file", "file" + Path.GetExtension(path));
-						HttpResponseMessage response = await http.PostAsync(Rotas.Upload.FILE, dataContentent);
+						dataContent.Add(streamContent, "file", "file" + Path.GetExtension(path));
+						HttpResponseMessage response = await http.PostAsync(Rotas.Upload.FILE, dataContent);
 
 						if (response.IsSuccessStatusCode)
 						{
@@ -65,12 +65,12 @@ namespace MELROREX.Utils
 		{
 			try
 			{
-				using (MultipartFormDataContent dataContentent = new MultipartFormDataContent())
+				using (MultipartFormDataContent dataContent = new MultipartFormDataContent())
 				{
 					using (StreamContent streamContent = new StreamContent(new MemoryStream(file)))
 					{
-						dataContentent.Add(streamContent, "file", "file" + Path.GetExtension(fileName));
-						HttpResponseMessage response = await http.PostAsync(Rotas.Upload.FILE, dataContentent);
+						dataContent.Add(streamContent, "file", "file" + Path.GetExtension(fileName));
+						HttpResponseMessage response = await http.PostAsync(Rotas.Upload.FILE, dataContent);
 
 						if (response.IsSuccessStatusCode)
 						{
