@@ -42,7 +42,7 @@ namespace MELROREX.Utils
             {
                 // Subtracting 48 maps '0'..'9' to 0..9; a non-digit gives a value outside that
                 // range and the check digits then cannot match.
-                dv[i] = (int)cpf[i] - 48;
+                dv[i] = cpf[i] - 48;
             }
 
             // First check digit: weights 10 down to 2 over the first nine digits. A remainder
