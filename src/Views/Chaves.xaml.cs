@@ -11,9 +11,8 @@ namespace MELROREX.Views
             // Builds webView from the XAML, so it must run before Source is set.
             InitializeComponent();
             string production = "melrorex.example";
-            string target = production;
             // Id 42 loads chaves.aspx?evento_id=42.
-            webView.Source = $"https://{target}/chaves.aspx?evento_id={evento_id}";
+            webView.Source = $"https://{production}/chaves.aspx?evento_id={evento_id}";
         }
     }
 }
