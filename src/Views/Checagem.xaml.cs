@@ -139,8 +139,8 @@ namespace MELROREX.Views
                                 // to the athlete lists.
                                 if (evento.DataChecagem >= DateTime.Now)
                                 {
-                                    var timer = BuscarTempoRestante(evento.DataChecagem);
-                                    textContagem.Text = $"{timer.Dias.ToString("00") }:{timer.Horas.ToString("00") }:{timer.Minutos.ToString("00") }:{timer.Segundos.ToString("00")}";
+                                    var tempo = BuscarTempoRestante(evento.DataChecagem);
+                                    textContagem.Text = $"{tempo.Dias.ToString("00") }:{tempo.Horas.ToString("00") }:{tempo.Minutos.ToString("00") }:{tempo.Segundos.ToString("00")}";
                                 }
                                 else
                                 {
@@ -180,19 +180,19 @@ namespace MELROREX.Views
             view.SelectedItem = null;
         }
 
-        private Timer BuscarTempoRestante(DateTime data_checagem)
+        private TempoRestante BuscarTempoRestante(DateTime data_checagem)
         {
             // Only called while the check date is still ahead, so the difference is non-negative
             // and the cast to ulong cannot wrap; a past date would turn into a huge countdown.
             ulong total = (ulong)(data_checagem - DateTime.Now).TotalMilliseconds;
-            return new Timer(total);
+            return new TempoRestante(total);
         }
         /// <summary>
         /// Breaks a millisecond total into days, hours, minutes and seconds for the countdown.
         /// </summary>
-        private class Timer
+        private class TempoRestante
         {
-            public Timer(ulong total)
+            public TempoRestante(ulong total)
             {
                 Total = total;
                 // Integer division runs before the cast, so Math.Floor has nothing left to round.
