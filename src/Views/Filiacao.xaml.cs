@@ -403,7 +403,7 @@ namespace MELROREX.Views
                     client.Credentials = new System.Net.NetworkCredential("<FTP_USER>", "<FTP_PASSWORD>");
 
                     // A failure to connect, check the folder or upload counts as a failed upload.
-                    bool result_1 = false, result_2 = false;
+                    bool fotoEnviada = false, comprovanteEnviado = false;
                     try
                     {
                         await client.ConnectAsync();
@@ -413,9 +413,9 @@ namespace MELROREX.Views
                             await client.CreateDirectoryAsync(path);
                         }
 
-                        result_1 = await client.UploadFileAsync(foto.Path, path + fotoName, FtpRemoteExists.Overwrite, false, FtpVerify.None) == FtpStatus.Success;
+                        fotoEnviada = await client.UploadFileAsync(foto.Path, path + fotoName, FtpRemoteExists.Overwrite, false, FtpVerify.None) == FtpStatus.Success;
 
-                        result_2 = await client.UploadFileAsync(file.Path, path + fileName, FtpRemoteExists.Overwrite, false, FtpVerify.None) == FtpStatus.Success; 
+                        comprovanteEnviado = await client.UploadFileAsync(file.Path, path + fileName, FtpRemoteExists.Overwrite, false, FtpVerify.None) == FtpStatus.Success; 
                     }
                     catch (Exception)
                     {
@@ -423,21 +423,21 @@ namespace MELROREX.Views
 
                     client.Dispose();
 
-                    if (!result_1)
+                    if (!fotoEnviada)
                     {
                         Acr.UserDialogs.UserDialogs.Instance.HideLoading();
                         await DisplayAlert(null, "Erro ao enviar sua foto. Por favor, tente novamente.", "OK");
                         return;
                     }
 
-                    if (!result_2)
+                    if (!comprovanteEnviado)
                     {
                         Acr.UserDialogs.UserDialogs.Instance.HideLoading();
                         await DisplayAlert(null, "Erro ao enviar comprovante de pagamento. Por favor, tente novamente.", "OK");
                         return;
                     }
 
-                    if (result_1 && result_2)
+                    if (fotoEnviada && comprovanteEnviado)
                     {
                         var filiado = new Filiado
                         {
